@@ -40,8 +40,9 @@ public class HUDScript : MonoBehaviour {
 
     public void Resume()
     {
-        // Time.timeScale is not set here; the next Update applies the score-based scale again.
+        // Set here too: past a scale of 5 Update no longer applies it.
         _timeScale = _savedTimeScale;
+        Time.timeScale = _timeScale;
         _pause = false;
     }
 
