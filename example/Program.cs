@@ -21,7 +21,10 @@ while ((line = Console.ReadLine()) != null)
             Click(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
             break;
         case "type":
-            Engine.Live<InputField>().First().text = rest;
+            foreach (InputField field in Engine.Live<InputField>())
+            {
+                field.text = rest;
+            }
             Engine.Frame();
             break;
         case "press":
