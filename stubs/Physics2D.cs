@@ -122,7 +122,12 @@ namespace UnityEngine
                     Collider2D b = colliders[j];
                     Rigidbody2D bodyA = a.GetComponentInParent<Rigidbody2D>();
                     Rigidbody2D bodyB = b.GetComponentInParent<Rigidbody2D>();
-                    if (a == null || b == null || bodyA == bodyB || !Overlap(a, b) || !touching.Add((a, b)) || _touching.Contains((a, b)))
+                    if (a == null || b == null || bodyA == bodyB || !Overlap(a, b))
+                    {
+                        continue;
+                    }
+                    touching.Add((a, b));
+                    if (_touching.Contains((a, b)))
                     {
                         continue;
                     }
