@@ -138,7 +138,7 @@ namespace UnityEngine
                     }
                     else if (bodyA?.isKinematic == false || bodyB?.isKinematic == false)
                     {
-                        Collider2D round = b is CircleCollider2D || a is BoxCollider2D ? b : a;
+                        Collider2D round = Round(a, b);
                         Collider2D other = round == a ? b : a;
                         Vector2 point = round.Center + (other.Center - round.Center).normalized * round.Radius;
                         Tell(a, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, contacts = new[] { new ContactPoint2D { point = point } } });
@@ -155,10 +155,13 @@ namespace UnityEngine
             {
                 return Mathf.Abs(a.Center.x - b.Center.x) * 2 <= boxA.size.x + boxB.size.x && Mathf.Abs(a.Center.y - b.Center.y) * 2 <= boxA.size.y + boxB.size.y;
             }
-            Collider2D round = a is BoxCollider2D ? b : a;
+            Collider2D round = Round(a, b);
             Collider2D other = round == a ? b : a;
             return (other.Closest(round.Center) - round.Center).magnitude <= round.Radius;
         }
+
+        // The side measured as a circle: a CircleCollider2D where there is one, never a box beside a round shape.
+        private static Collider2D Round(Collider2D a, Collider2D b) => b is CircleCollider2D || a is BoxCollider2D ? b : a;
 
         private static void Tell(Collider2D collider, string message, object argument)
         {
