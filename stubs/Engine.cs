@@ -60,7 +60,7 @@ namespace UnityEngine
             return original;
         }
 
-        public static IEnumerable<T> Live<T>() => Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components.OfType<T>()).ToList();
+        public static List<T> Live<T>() => Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components.OfType<T>()).ToList();
 
         // The key is down (or up) for one frame.
         public static void Press(string key)

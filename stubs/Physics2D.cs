@@ -97,7 +97,7 @@ namespace UnityEngine
         internal static void Step()
         {
             float step = Time.fixedDeltaTime;
-            List<Rigidbody2D> bodies = Engine.Live<Rigidbody2D>().ToList();
+            List<Rigidbody2D> bodies = Engine.Live<Rigidbody2D>();
             var moving = bodies.Where(b => !b.isKinematic).Select(b => (Body: b, Position: b.transform.position, Rotation: b.transform.rotation)).ToList();
             foreach (Rigidbody2D body in bodies.Where(b => b.NextRotation != null))
             {
@@ -113,6 +113,7 @@ namespace UnityEngine
             }
 
             List<Collider2D> colliders = Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
+            Rigidbody2D[] owners = colliders.Select(c => c.GetComponentInParent<Rigidbody2D>()).ToArray();
             var touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -120,8 +121,8 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i];
                     Collider2D b = colliders[j];
-                    Rigidbody2D bodyA = a.GetComponentInParent<Rigidbody2D>();
-                    Rigidbody2D bodyB = b.GetComponentInParent<Rigidbody2D>();
+                    Rigidbody2D bodyA = owners[i];
+                    Rigidbody2D bodyB = owners[j];
                     if (a == null || b == null || bodyA == bodyB || !Overlap(a, b))
                     {
                         continue;
