@@ -38,7 +38,8 @@ namespace UnityEngine
             PendingLevel = null;
         }
 
-        // Replaces every object not kept across loads with the named scene, and wakes it.
+        // Replaces every object not kept across loads with the named scene, wakes it and runs its first
+        // frame, as the screen shows a scene only once it has started.
         public static void Load(string level)
         {
             Objects.Where(g => !g.Kept && g.transform.parent == null).ToList().ForEach(g => g.Remove());
@@ -47,6 +48,7 @@ namespace UnityEngine
             SceneBuilder(level);
             Building = false;
             Objects.ToList().ForEach(g => g.Wake());
+            Frame();
         }
 
         // Takes the object and all below it out of the scene: only its clones run.

@@ -99,7 +99,7 @@ public class GameTests
         Load("MainMenuScene");
         Engine.Frame();
         Assert.Same(music.gameObject, Engine.Objects.Single(g => g.name == "MusicPlayer"));
-        Assert.Equal(new[] { "sound MenuMusic" }, Lines());
+        Assert.Empty(Lines());
 
         PlayerPrefs.SetInt("Music", 0);
         Engine.Frame();
@@ -136,7 +136,6 @@ public class GameTests
     public void SoundMachinePlaysUnlessSoundIsOff()
     {
         Open("GameOverScene");
-        Engine.Frame();
         SoundMachine sounds = Find<SoundMachine>("HighScores");
         sounds.PlayOnce(0);
         PlayerPrefs.SetInt("Sound", 0);
@@ -357,7 +356,6 @@ public class GameTests
         Assert.Equal("GameOverScene", Application.loadedLevelName);
 
         Open("MainScene");
-        Engine.Frame();
         Transform spike = Named("Spike").transform;
         Vector3 outward = (spike.position - spike.parent.position).normalized;
         Rabbit().transform.position = spike.position + outward * 0.9f;
@@ -433,9 +431,8 @@ public class GameTests
         Wait(1);
         Assert.Equal(5, Camera.main.orthographicSize);
 
-        Open("MainScene");
         Engine.Aspect = 4f / 3f;
-        Engine.Frame();
+        Engine.Load("MainScene");
         Assert.Equal(6, Camera.main.orthographicSize);
         Camera.main.GetComponent<CameraScript>().ZoomOut();
         Wait(1);
@@ -446,7 +443,6 @@ public class GameTests
     public void LevelGrowsAheadAndDropsTilesBehind()
     {
         Open("MainScene");
-        Engine.Frame();
         Assert.Equal(new float[] { -10, 30 }, Engine.Objects.Where(g => g.name == "Tile(Clone)").Select(g => g.transform.position.x));
         Camera.main.transform.position = new Vector3(30, 0, -10);
         Wait(0.1f);
@@ -494,7 +490,6 @@ public class GameTests
     public void BubblePlaysTheBubbleSound()
     {
         Open("MainScene");
-        Engine.Frame();
         Rabbit().transform.position = Named("Bubble").transform.position;
         Wait(0.1f);
         Assert.Equal(new[] { "sound Bubble" }, Lines());
@@ -508,7 +503,8 @@ public class GameTests
         Engine.Frame();
         Camera.main.transform.position = new Vector3(4, 2, -10);
         Engine.Frame();
-        float drift = 2 * 0.05f / 150;
+        // Three frames, summed as the script sums them.
+        float drift = 0.05f / 150 + 0.05f / 150 + 0.05f / 150;
         Assert.Equal(drift + 0.2f, material.GetTextureOffset("_MainTex").x, 5);
         Assert.Equal(0.1f, material.GetTextureOffset("_MainTex").y, 5);
         Named("Background").SetActive(false);
