@@ -75,7 +75,7 @@ static void Show()
         {
             InputField field => "\"" + field.text + "\"",
             Text text when shown.GetComponent<InputField>() == null => text.text,
-            Slider slider => slider.value.ToString("0.00", CultureInfo.InvariantCulture),
+            Slider slider => Number(slider.value, "0.00"),
             Button button => (button.interactable ? "on" : "off") + (button.colors.normalColor.r < 1 ? ", dimmed" : string.Empty),
             _ => null
         };
@@ -86,15 +86,28 @@ static void Show()
     }
 }
 
+// One line for each object of that name: its place, turn and state, and what its renderer, skeleton,
+// sound and camera show.
 static void Look(string name)
 {
-    GameObject found = Engine.Objects.FirstOrDefault(g => g.name == name);
-    if (found == null)
+    GameObject[] found = Engine.Objects.Where(g => g.name == name).ToArray();
+    if (found.Length == 0)
     {
         Console.WriteLine("no " + name + " here");
-        return;
     }
-    Renderer renderer = found.GetComponent<Renderer>();
-    Console.WriteLine(name + ": at " + found.transform.position + ", turned " + found.transform.eulerAngles.z.ToString("0.0", CultureInfo.InvariantCulture)
-        + ", " + (found.activeInHierarchy ? "active" : "inactive") + (renderer != null ? ", " + renderer.sharedMaterial.color : string.Empty));
+    foreach (GameObject shown in found)
+    {
+        Renderer renderer = shown.GetComponent<Renderer>();
+        SkeletonAnimation skeleton = shown.GetComponent<SkeletonAnimation>();
+        AudioSource audio = shown.GetComponent<AudioSource>();
+        Camera camera = shown.GetComponent<Camera>();
+        Console.WriteLine(name + ": at " + shown.transform.position + ", turned " + Number(shown.transform.eulerAngles.z, "0.0")
+            + ", " + (shown.activeInHierarchy ? "active" : "inactive")
+            + (renderer != null ? ", " + renderer.sharedMaterial.color + ", offset " + renderer.sharedMaterial.GetTextureOffset("_MainTex") : string.Empty)
+            + (skeleton != null ? ", animation " + (skeleton.state.GetCurrent(0) ?? "none") + string.Concat(skeleton.skeleton.Slots.Where(s => s.Value != null).Select(s => ", " + s.Key + ": " + s.Value)) : string.Empty)
+            + (audio != null ? ", volume " + Number(audio.volume, "0.00") + (audio.mute ? ", muted" : string.Empty) : string.Empty)
+            + (camera != null ? ", size " + Number(camera.orthographicSize, "0.00") : string.Empty));
+    }
 }
+
+static string Number(float value, string format) => value.ToString(format, CultureInfo.InvariantCulture);

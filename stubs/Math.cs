@@ -32,6 +32,8 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+
+        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
