@@ -327,11 +327,13 @@ public class RabbitScript : MonoBehaviour
             float diff = this.gameObject.transform.position.x - _lastParentPosition.x;
             if(diff > 0 && Time.timeScale > 0)
             {
-                // Runs every frame, adding the current offset rather than the distance gained. At
-                // 4 units right with multiplier 1 it adds 4 per frame. The int cast makes offsets
-                // under 1 add nothing. After the double jump is used, DoubleJumpMultiplier
-                // applies.
-                _score += (int)((diff * DistanceMultiplier) * (_canDoubleJump ? 1 : DoubleJumpMultiplier));
+                // Adds only the distance gained since the last point scored, so the frame rate
+                // doesn't count; a part of a point waits for a later frame. After the double jump
+                // is used, DoubleJumpMultiplier applies.
+                float multiplier = DistanceMultiplier * (_canDoubleJump ? 1 : DoubleJumpMultiplier);
+                int points = (int)(diff * multiplier);
+                _score += points;
+                _lastParentPosition.x += points / multiplier;
                 _partScoreText.text = _score.ToString();
                 _partScoreText.enabled = true;
             }

@@ -310,12 +310,16 @@ public class GameTests
         Wait(4.5f);
         Engine.Release("space");
         int flown = 0;
+        float furthest = -25;
         for (int frame = 0; frame < 180 && !rabbit._landed; frame++)
         {
             Engine.Frame();
             flown = partScore.enabled ? int.Parse(partScore.text) : flown;
+            furthest = rabbit._landed ? furthest : Math.Max(furthest, rabbit.transform.position.x);
         }
+        // A point for each unit flown right of the planet, whatever the frame rate.
         Assert.True(flown > 0);
+        Assert.Equal((int)(furthest + 25), flown);
         Assert.Equal(-15, rabbit.transform.parent.position.x);
         Assert.Equal(flown, rabbit.TotalScore);
         Assert.Equal(rabbit.TotalScore.ToString(), Find<Text>("Score").text);
