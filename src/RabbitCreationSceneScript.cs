@@ -631,14 +631,14 @@ public class RabbitCreationSceneScript : MonoBehaviour
         SetAttachment("leg r", "leg r", "LegRSlot");
         SetAttachment("arm l", "arm l 01", "ArmLSlot");
         SetAttachment("arm r", "arm r 01", "ArmRSlot");
-        PlayerPrefs.SetString("HatSlotIndex", null);
-        PlayerPrefs.SetString("EyesSlotIndex", null);
-        PlayerPrefs.SetString("MouthSlotIndex", null);
-        PlayerPrefs.SetString("CheeksSlotIndex", null);
-        PlayerPrefs.SetString("BodySlotIndex", null);
-        PlayerPrefs.SetString("EarSlotIndex", null);
-        PlayerPrefs.SetString("MiscSlotIndex", null);
-        PlayerPrefs.SetString("LegSlotIndex", null);
+        PlayerPrefs.SetInt("HatSlotIndex", -1);
+        PlayerPrefs.SetInt("EyesSlotIndex", -1);
+        PlayerPrefs.SetInt("MouthSlotIndex", -1);
+        PlayerPrefs.SetInt("CheeksSlotIndex", -1);
+        PlayerPrefs.SetInt("BodySlotIndex", -1);
+        PlayerPrefs.SetInt("EarSlotIndex", -1);
+        PlayerPrefs.SetInt("MiscSlotIndex", -1);
+        PlayerPrefs.SetInt("LegSlotIndex", -1);
         ClearName();
         ResetCategoryButtons();
     }

@@ -234,7 +234,7 @@ public class GameTests
         Assert.Equal("eyes 01", Skeleton().Slots["eyes"]);
         Assert.Equal("ear r 01", PlayerPrefs.GetString("EarRightSlot"));
         Assert.Equal(string.Empty, PlayerPrefs.GetString("HatSlot"));
-        Assert.Equal(0, PlayerPrefs.GetInt("HatSlotIndex"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("HatSlotIndex"));
         Assert.Equal(string.Empty, Creation().RabbitName.text);
         Assert.All(Creation().CategoryButtons, b => Assert.Equal(Color.white, b.colors.normalColor));
     }
