@@ -173,49 +173,49 @@ public class RabbitCreationSceneScript : MonoBehaviour
         RabbitName.textComponent.resizeTextForBestFit = true;
 
         SelectHatSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectCheeksSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectBodySlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectEyesSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectMiscSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectMouthSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectEarsSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
 
         SelectLegsSlot();
-        for (int i = 0; i < Random.Range(0, 42); i++)
+        for (int i = 0, count = Random.Range(0, 42); i < count; i++)
         {
             NextAttachment();
         }
