@@ -13,7 +13,7 @@ public class SpikeScript : MonoBehaviour {
             _rabbitScript.SkeletonAnim.state.SetAnimation(0, "hit", false);
             _rabbitScript.SkeletonAnim.state.TimeScale = 1;
             // The delay lets the hit animation play before the scene changes.
-            base.Invoke("DoGameOver", 1);
+            Invoke("DoGameOver", 1);
         }
     }
 
