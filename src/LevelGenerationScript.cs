@@ -53,11 +53,7 @@ public class LevelGenerationScript : MonoBehaviour
 
     void SpawnTerrain(int rand)
     {
-        GameObject tempObj;
-        
-        tempObj = tiles[rand];
-
-        GameObject.Instantiate(tempObj, new Vector3(lastPosition, spawnYPos, 0), Quaternion.Euler(0, 0, 0));
+        GameObject.Instantiate(tiles[rand], new Vector3(lastPosition, spawnYPos, 0), Quaternion.Euler(0, 0, 0));
 
         lastPosition += levelSize;
 
